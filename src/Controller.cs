@@ -112,7 +112,7 @@ public class Controller : MonoBehaviour {
 		isGameOver = false;
 		distance = 0f;
 		UpdateSpeedFactor();
-		UpdateSpeedFactor();
+		UpdateTileUpdateFactor();
 	}
 
 	private void ShowGameOverMenu() {
@@ -132,7 +132,7 @@ public class Controller : MonoBehaviour {
 		isMoving = pc.IsMooving();
 		if(isMoving) {
 			UpdateSpeedFactor();
-			UpdateSpeedFactor();
+			UpdateTileUpdateFactor();
 			// Distance is advanced by the scrolled amount, so score and progress follow how far
 			// the track moved.
 			float d = speed * speedFactor * Time.deltaTime;
