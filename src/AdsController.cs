@@ -42,7 +42,7 @@ public class AdsController : MonoBehaviour {
 		// reload right after queues the next one.
 		if (c.IsFreeVersion () && adLoader.IsAdLoaded) {
 			adLoader.IsAdLoaded = false;
-			StartApp.StartAppWrapper.showAd ();
+			StartApp.StartAppWrapper.showAd (adDisplayed);
 			LoadAd ();
 		}
 	}
