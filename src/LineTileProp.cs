@@ -1,8 +1,12 @@
 using UnityEngine;
 
-public class LineTileProp : MonoBehaviour {
+public class LineTileProp : TileProp {
 	/// <summary>
 	/// Vertical extent of a line tile in world units; per-instance, set in the inspector.
 	/// </summary>
 	public float height = 5.12f;
+
+	public override float GetHeight() {
+		return height;
+	}
 }

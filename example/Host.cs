@@ -1,0 +1,112 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The Unity player's part: builds and loads the scene, then turns each typed command into input
+/// and frames of 1/30 s, and tells what the last frame drew.
+/// </summary>
+public static class Host {
+	public const string PrefsFile = "PlayerPrefs.txt";
+	private const string Usage = "commands: frames N, down X Y, move X Y, up, click X Y, key NAME (escape, r, +, -)";
+
+	public static void Main(string[] args) {
+		Start(args, PrefsFile);
+		Console.WriteLine(Usage);
+		Console.Write(Describe());
+		string line;
+		while (!Application.quitRequested && null != (line = Console.ReadLine())) {
+			Run(line);
+			Console.Write(Describe());
+		}
+	}
+
+	/// <summary>
+	/// Options give the values an inspector would: --demo, --paid, --amazon, --slideme.
+	/// </summary>
+	public static void Start(string[] options, string prefsFile) {
+		PlayerPrefs.Load(prefsFile);
+		Scene.Build(options.Contains("--demo"), options.Contains("--paid"), options.Contains("--amazon"), options.Contains("--slideme"));
+		Engine.Load();
+		Engine.Frame();
+	}
+
+	/// <summary>
+	/// Coordinates are screen pixels from the top-left, as the printed rects.
+	/// </summary>
+	public static void Run(string command) {
+		string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		try {
+			switch (0 == w.Length ? "" : w[0]) {
+			case "frames":
+				for (int i = int.Parse(w[1]); 0 < i && !Application.quitRequested; i--) {
+					Engine.Frame();
+				}
+				break;
+			case "down":
+				Input.mousePosition = Point(w);
+				Input.mouseDown = true;
+				Engine.Frame();
+				break;
+			case "move":
+				Input.mousePosition = Point(w);
+				Engine.Frame();
+				break;
+			case "up":
+				Input.mouseUp = true;
+				Engine.Frame();
+				break;
+			case "click":
+				Run("down " + w[1] + " " + w[2]);
+				Run("up");
+				break;
+			case "key":
+				Input.keys.Add(w[1]);
+				Engine.Frame();
+				break;
+			default:
+				Console.WriteLine(Usage);
+				break;
+			}
+		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+			Console.WriteLine(Usage);
+		}
+	}
+
+	private static Vector3 Point(string[] w) {
+		return new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), Screen.height - float.Parse(w[2], CultureInfo.InvariantCulture), 0);
+	}
+
+	/// <summary>
+	/// The labels and textures the last frame drew with their rects, then where the dot is, the
+	/// tiles of the line and, on the game-over screen, the next level's tile.
+	/// </summary>
+	public static string Describe() {
+		StringBuilder s = new StringBuilder();
+		foreach (GUIDrawing d in GUI.drawn) {
+			string content = "label" == d.kind ? "\"" + d.content.Replace("\n", "\\n") + "\"" : d.content;
+			s.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} at ({2:0}, {3:0}, {4:0}, {5:0})\n", d.kind, content, d.rect.x, d.rect.y, d.rect.width, d.rect.height);
+		}
+		Vector3 dot = Camera.main.WorldToScreenPoint(GameObject.FindGameObjectWithTag("Player").transform.position);
+		s.AppendFormat(CultureInfo.InvariantCulture, "dot at ({0:0}, {1:0})", dot.x, Screen.height - dot.y);
+		Tiles(s, "; line:", "TILES");
+		Tiles(s, "; next tile:", "GAME_OVER_VIEW");
+		return s.Append('\n').ToString();
+	}
+
+	private static void Tiles(StringBuilder s, string title, string parentTag) {
+		GameObject parent = GameObject.FindGameObjectWithTag(parentTag);
+		if (null == parent) {
+			return;
+		}
+		s.Append(title);
+		for (int i = 0; i < parent.transform.childCount; i++) {
+			GameObject tile = parent.transform.GetChild(i).gameObject;
+			if (tile.activeSelf && null != tile.tag) {
+				s.Append(" " + tile.tag);
+			}
+		}
+	}
+}
