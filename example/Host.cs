@@ -38,40 +38,48 @@ public static class Host {
 	/// </summary>
 	public static void Run(string command) {
 		string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string name = 0 == w.Length ? "" : w[0];
+		int count = 0;
+		Vector3 point = Vector3.zero;
+		string key = null;
+		// Only the command's words give the usage line; a script's exception goes through.
 		try {
-			switch (0 == w.Length ? "" : w[0]) {
-			case "frames":
-				for (int i = int.Parse(w[1]); 0 < i && !Application.quitRequested; i--) {
-					Engine.Frame();
-				}
-				break;
-			case "down":
-				Input.mousePosition = Point(w);
-				Input.mouseDown = true;
-				Engine.Frame();
-				break;
-			case "move":
-				Input.mousePosition = Point(w);
-				Engine.Frame();
-				break;
-			case "up":
-				Input.mouseUp = true;
-				Engine.Frame();
-				break;
-			case "click":
-				Run("down " + w[1] + " " + w[2]);
-				Run("up");
-				break;
-			case "key":
-				Input.keys.Add(w[1]);
-				Engine.Frame();
-				break;
-			default:
-				Console.WriteLine(Usage);
-				break;
-			}
+			count = "frames" == name ? int.Parse(w[1]) : 0;
+			point = "down" == name || "move" == name || "click" == name ? Point(w) : Vector3.zero;
+			key = "key" == name ? w[1] : null;
 		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+			name = "";
+		}
+		switch (name) {
+		case "frames":
+			for (int i = count; 0 < i && !Application.quitRequested; i--) {
+				Engine.Frame();
+			}
+			break;
+		case "down":
+			Input.mousePosition = point;
+			Input.mouseDown = true;
+			Engine.Frame();
+			break;
+		case "move":
+			Input.mousePosition = point;
+			Engine.Frame();
+			break;
+		case "up":
+			Input.mouseUp = true;
+			Engine.Frame();
+			break;
+		case "click":
+			Run("down " + w[1] + " " + w[2]);
+			Run("up");
+			break;
+		case "key":
+			Input.keys.Add(key);
+			Engine.Frame();
+			break;
+		default:
 			Console.WriteLine(Usage);
+			break;
 		}
 	}
 

@@ -28,9 +28,9 @@ public class NewTileController
 	{
 		int pos;
 		
-		// Rounding gives the two end indices half the weight of the others; Level must not exceed
-		// tiles.Length - 1 (30) or the index overflows.
-		pos = (int)Mathf.Round(UnityEngine.Random.value * gameStats.Level);
+		// Rounding gives the two end indices half the weight of the others; the range is Level, kept
+		// within 2 (three tiles to pick from) and tiles.Length - 1 (30).
+		pos = (int)Mathf.Round(UnityEngine.Random.value * Mathf.Min(tiles.Length - 1, Mathf.Max(2, gameStats.Level)));
 		
 		return tiles[pos];
 	}
@@ -38,8 +38,7 @@ public class NewTileController
 	public GameObject GetNextTile()
 	{
 		String tile = GetRandomTile();
-		// Rejects the last two tiles picked. At Level 0 or 1 there are too few distinct tiles and
-		// this loop never ends.
+		// Rejects the last two tiles picked; GetRandomTile always has at least three to pick from.
 		while (tile.Equals(lt) || tile.Equals(llt))
 			tile = GetRandomTile();
 		

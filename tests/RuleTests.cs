@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -29,11 +30,15 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void NewTilesNeverRepeatWithinThreeAndTileAtIsNullOutOfRange() {
+	public void NewTilesNeverRepeatWithinThreeAtAnyLevelAndTileAtIsNullOutOfRange() {
 		Start();
-		Stats.Level = 2;
 		NewTileController ntc = C.GetNewTileController();
-		string[] picks = Enumerable.Range(0, 60).Select(i => ntc.GetNextTile().tag).ToArray();
+		Stats.Level = 40;
+		Assert.Contains("MTILE_14", Enumerable.Range(0, 300).Select(i => ntc.GetNextTile().tag));
+		Stats.Level = 1;
+		Task<string[]> low = Task.Run(() => Enumerable.Range(0, 60).Select(i => ntc.GetNextTile().tag).ToArray());
+		Assert.True(low.Wait(5000));
+		string[] picks = low.Result;
 		for (int i = 2; i < picks.Length; i++) {
 			Assert.NotEqual(picks[i], picks[i - 1]);
 			Assert.NotEqual(picks[i], picks[i - 2]);
