@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -88,8 +89,9 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// The labels and textures the last frame drew with their rects, then where the dot is, the
-	/// tiles of the line and, on the game-over screen, the next level's tile.
+	/// The labels and textures the last frame drew with their rects, then where the dot is, its
+	/// colour and the background's, the ends of the obstacles on the screen, the tiles of the line
+	/// and, on the game-over screen, the next level's tile.
 	/// </summary>
 	public static string Describe() {
 		StringBuilder s = new StringBuilder();
@@ -97,11 +99,39 @@ public static class Host {
 			string content = "label" == d.kind ? "\"" + d.content.Replace("\n", "\\n") + "\"" : d.content;
 			s.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} at ({2:0}, {3:0}, {4:0}, {5:0})\n", d.kind, content, d.rect.x, d.rect.y, d.rect.width, d.rect.height);
 		}
-		Vector3 dot = Camera.main.WorldToScreenPoint(GameObject.FindGameObjectWithTag("Player").transform.position);
-		s.AppendFormat(CultureInfo.InvariantCulture, "dot at ({0:0}, {1:0})", dot.x, Screen.height - dot.y);
+		Camera camera = Camera.main;
+		s.Append("dot at " + Pixels(camera, GameObject.FindGameObjectWithTag("Player").transform.position));
+		s.Append(" " + Colour(All<PlayerColor>().First()) + "; background " + Colour(All<ColorChanger>().First()));
+		string obstacles = "";
+		foreach (ColorPerPixelDetectionWithRotation o in All<ColorPerPixelDetectionWithRotation>()) {
+			Transform t = o.transform;
+			Vector3 half = t.rotation * new Vector3(o.GetComponent<SpriteRenderer>().sprite.bounds.extents.x * t.localScale.x, 0, 0);
+			Vector3 centre = camera.WorldToScreenPoint(t.position);
+			if (new Rect(0, 0, Screen.width, Screen.height).Contains(centre)) {
+				obstacles += " " + Pixels(camera, t.position - half) + "-" + Pixels(camera, t.position + half);
+			}
+		}
+		s.Append("" == obstacles ? "" : "; obstacles" + obstacles);
 		Tiles(s, "; line:", "TILES");
 		Tiles(s, "; next tile:", "GAME_OVER_VIEW");
 		return s.Append('\n').ToString();
+	}
+
+	private static string Pixels(Camera camera, Vector3 world) {
+		Vector3 p = camera.WorldToScreenPoint(world);
+		return string.Format(CultureInfo.InvariantCulture, "({0:0}, {1:0})", p.x, Screen.height - p.y);
+	}
+
+	private static string Colour(Component c) {
+		Color k = c.GetComponent<SpriteRenderer>().color;
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", k.r, k.g, k.b);
+	}
+
+	/// <summary>
+	/// The components of type T on the objects that are active in the scene.
+	/// </summary>
+	private static IEnumerable<T> All<T>() where T : Component {
+		return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => null != c);
 	}
 
 	private static void Tiles(StringBuilder s, string title, string parentTag) {

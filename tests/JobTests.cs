@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -320,6 +321,33 @@ public class JobTests : Play {
 		Color player = PlayerColor.color;
 		Assert.Equal(player, Tag("Player").GetComponent<PlayerController>().trail.GetComponent<ParticleSystem>().startColor);
 		Assert.Equal(player, Tag("Player").GetComponent<PlayerController>().aura.GetComponent<SpriteRenderer>().color);
+	}
+
+	[Fact]
+	public void ThePrintedFrameShowsTheColoursAndTheObstaclesComingDown() {
+		ColorChanger.c = ColorChanger.DEFAULT_COLOR;
+		Start();
+		Assert.Matches(@"dot at \(240, 320\) \((1.00, 0.50, 0.00|0.00, 1.00, 0.00|1.00, 0.26, 0.99|0.16, 0.42, 1.00)\); background \(0.00, 0.80, 1.00\); line:", Host.Describe());
+		Run("down 240 320");
+		while (!Host.Describe().Contains("obstacles")) {
+			Run("frames 1");
+		}
+		int[] ends = Ends();
+		Run("frames 5");
+		int[] later = Ends();
+		Assert.True(later[1] + later[3] > ends[1] + ends[3]);
+		Assert.True(2 < Math.Abs(later[0] - ends[0]) + Math.Abs(later[2] - ends[2]) + Math.Abs(later[1] - ends[1] - later[3] + ends[3]));
+		Assert.DoesNotContain("background (0.00, 0.80, 1.00)", Host.Describe());
+		Run("move 300 320", "frames 1");
+		Assert.Contains("background (1.00, 0.00, 0.00)", Host.Describe());
+	}
+
+	/// <summary>
+	/// The printed ends of the first obstacle: x, y, then x, y.
+	/// </summary>
+	private static int[] Ends() {
+		Match m = Regex.Match(Host.Describe(), @"obstacles \((-?\d+), (-?\d+)\)-\((-?\d+), (-?\d+)\)");
+		return Enumerable.Range(1, 4).Select(i => int.Parse(m.Groups[i].Value)).ToArray();
 	}
 
 	[Fact]
