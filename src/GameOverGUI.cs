@@ -119,6 +119,7 @@ public class GameOverGUI : MonoBehaviour {
 			nextTileObject.transform.localScale = Vector3.one;
 			nextTileObject.transform.localPosition = Vector3.zero;
 			cache.PutObject(nextTileObject);	
+			nextTileObject = null;
 		}
 		
 		UpdateStats();
@@ -351,7 +352,9 @@ public class GameOverGUI : MonoBehaviour {
 	}
 
 	private void UpdateCurrentScore() {
-		ctime += Time.deltaTime;
+		// OnGUI runs for each GUI event of a frame (layout, repaint, input); time advances on the
+		// repaint alone.
+		ctime += Event.current.type == EventType.Repaint ? Time.deltaTime : 0;
 							
 		// Count-up grows faster than linearly: t*6*(1+t)^1.4, which gives about 15 at t=1 and
 		// about 100 at t=3, clamped to the real score.
@@ -398,7 +401,7 @@ public class GameOverGUI : MonoBehaviour {
 		
 			float hssw = highScoreStyle.CalcSize(new GUIContent(highscoreStr)).x;			
 					
-			newHighscorePlayProgress += Time.deltaTime * newHSAnimSpeed;
+			newHighscorePlayProgress += Event.current.type == EventType.Repaint ? Time.deltaTime * newHSAnimSpeed : 0;
 				
 			float fontFactor = 1;			
 			
@@ -440,7 +443,7 @@ public class GameOverGUI : MonoBehaviour {
 
 	private void DrawLevelUnlocked() {
 		if(1 > newUnlockedProgress) {
-			newUnlockedProgress += Time.deltaTime * newUnlockedAnimSpeed;
+			newUnlockedProgress += Event.current.type == EventType.Repaint ? Time.deltaTime * newUnlockedAnimSpeed : 0;
 						
 			float fontFactor = 1;			
 			

@@ -123,12 +123,12 @@ public class PauseMenuGui : MonoBehaviour
 			InitInfoDialog();
 		}
 		
-		// Each frame moves everything by the bar height times hideSpeed times deltaTime, clamped
-		// to the shown or hidden position.
+		// Each frame's repaint moves everything by the bar height times hideSpeed times deltaTime,
+		// clamped to the shown or hidden position.
 		float deltaY = outyr - inyr;
 		float bgY = bgRect.y;
 		float ry = soundButtonRect.y;
-		float deltaYPerFrame = Time.deltaTime * hideSpeed * deltaY;
+		float deltaYPerFrame = Event.current.type == EventType.Repaint ? Time.deltaTime * hideSpeed * deltaY : 0;
 		if (isHiding) {
 			bgY += deltaYPerFrame;
 			ry += deltaYPerFrame;

@@ -146,6 +146,18 @@ namespace UnityEngine {
 		public Rect rect;
 	}
 
+	public enum EventType {
+		Repaint
+	}
+
+	/// <summary>
+	/// The engine stand-in calls OnGUI once a frame, so each call is the frame's repaint.
+	/// </summary>
+	public class Event {
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public static class GUI {
 		public static readonly List<GUIDrawing> drawn = new List<GUIDrawing>();
 

@@ -154,6 +154,18 @@ public class JobTests : Play {
 		Crash();
 		Assert.Equal(C.GetCurrentProgress(), Stats.CurrentProgress);
 		Assert.InRange(Stats.CurrentProgress, 0.0005f, 0.1f);
+
+		// Past the last tile no preview is shown, and the one shown before goes back to the cache
+		// once.
+		string preview = C.GetNewTileController().TileAt(Stats.Level + 1);
+		Stats.Level = 30;
+		for (int round = 0; round < 2; round++) {
+			Click("playAgainIcon");
+			Hold(30);
+			Crash();
+		}
+		Assert.Equal(5, Line().Length);
+		Assert.Equal(12, Enumerable.Range(0, 12).Select(i => C.GetCache().GetObject(preview)).Distinct().Count());
 		Run("key escape");
 		Assert.NotNull(Tag("PLAY_VIEW"));
 		Assert.Equal(0, C.GetScore());
