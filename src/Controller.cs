@@ -227,7 +227,7 @@ public class Controller : MonoBehaviour {
 	public int GetScoreFactor() {
 		// Score factor is Level - 3 outside demo mode, for example Level 4 gives 1 and Level 6
 		// gives 3.
-		return isDemoMode ? 5: gameStats.Level - 4 + 1;
+		return isDemoMode ? 5: gameStats.Level - NewTileController.FIRST + 1;
 	}
 
 	public int GetScore() {

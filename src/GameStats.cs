@@ -26,7 +26,7 @@ public class GameStats {
 		// A stored level of 0 means no saved data yet, so the first-run defaults apply: level 4
 		// with sound and music on.
 		if(0 == Level) {
-			Level = 4;
+			Level = NewTileController.FIRST;
 			IsMusicOn = true;
 			IsSoundOn = true;
 		}
@@ -48,7 +48,7 @@ public class GameStats {
 	public bool IsMusicOn { get; set; }
 	
 	public void ResetAll() {
-		Level = 4;
+		Level = NewTileController.FIRST;
 		CurrentProgress = 0;
 		Highscore = 0;
 		HighscoreGP = 0;
