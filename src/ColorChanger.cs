@@ -32,10 +32,9 @@ public class ColorChanger : MonoBehaviour {
 	private int tc = 1;
 
 	/// <summary>
-	/// Despite the name, this steps to the next colour in order and wraps to index 0 after the
-	/// last.
+	/// Steps to the next colour in order and wraps to index 0 after the last.
 	/// </summary>
-	private void SetRandomColor() {
+	private void SetNextColor() {
 		tc ++;
 		if (tc >= colors.Length) {
 			tc = 0;
@@ -64,7 +63,7 @@ public class ColorChanger : MonoBehaviour {
 			if (Mathf.Abs(c.r - colors[tc].r) < thershold && 
 			    Mathf.Abs(c.g - colors[tc].g) < thershold &&
 			    Mathf.Abs(c.b - colors[tc].b) < thershold) {
-				SetRandomColor();
+				SetNextColor();
 			}
 		}
 		GetComponent<SpriteRenderer>().color = c;
